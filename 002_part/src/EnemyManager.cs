@@ -109,6 +109,8 @@ public class EnemyManager : MonoBehaviour {
 
 	private void AuthenticateUser()
 	{
+		if(!Social.localUser.authenticated)
+			Social.localUser.Authenticate(success => Debug.Log("Signed in: " + success));
 
 	}
 

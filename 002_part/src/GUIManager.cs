@@ -617,6 +617,7 @@ public class GUIManager : MonoBehaviour {
 		if ((Application.internetReachability != NetworkReachability.NotReachable) && !Social.localUser.authenticated) {
 			Social.localUser.Authenticate (OnAuthCB);
 		}
+		SmartIAP.OnPurchaseCompleted += productId => { if(this && productId == "com.veldaria.spaceshooter.morelives") currentUI = MainGUI.RestoreMenu; };
 
 		if(!mainCamera){ mainCamera = Camera.main; }
 

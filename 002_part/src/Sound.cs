@@ -1,0 +1,8 @@
+/// <summary>
+/// Background music for AudioManager.PlayBackgroundMusic.
+/// </summary>
+public enum Sound {
+	JetFLying,
+	MainMenu,
+	Settings
+}
