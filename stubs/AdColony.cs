@@ -1,6 +1,6 @@
 // Stand-in for the AdColony video ad service: a plain stand-in, no videos. Configure reports each zone
-// available, as the service does once an ad is ready; ShowVideoAd reports the video started, and finished
-// one second of game time later.
+// available one second of game time later, as the service does once an ad is ready; ShowVideoAd reports
+// the video started, and finished one second later.
 using System;
 using UnityEngine;
 
@@ -17,7 +17,7 @@ public static class AdColony
 	{
 		Console.WriteLine("[adcolony] configured app " + appId + " version " + version);
 		foreach (string zone in zoneIds)
-			if (OnAdAvailabilityChange != null) OnAdAvailabilityChange(true, zone);
+			Host.After(1f, () => { if (OnAdAvailabilityChange != null) OnAdAvailabilityChange(true, zone); });
 	}
 
 	internal static void Reset() { OnVideoStarted = null; OnVideoFinished = null; OnV4VCResult = null; OnAdAvailabilityChange = null; }

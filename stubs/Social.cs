@@ -5,6 +5,8 @@ using System;
 using System.Collections.Generic;
 using UnityEngine.SocialPlatforms;
 
+[assembly: System.Runtime.CompilerServices.InternalsVisibleTo("Tests")]
+
 namespace UnityEngine.SocialPlatforms
 {
 	public interface ILocalUser
