@@ -84,8 +84,6 @@ public static class Scenes
 		AdColonyManager adColony = ads.AddComponent<AdColonyManager>();
 		adColony.androidApId = "app_jetfighter_android";
 		adColony.androidZoneId = "vz_jetfighter_android";
-		adColony.iOSAppId = "app_jetfighter_ios";
-		adColony.iOSZoneId = "vz_jetfighter_ios";
 
 		BuildGUI(camera);
 
@@ -252,13 +250,10 @@ public static class Scenes
 		gui.mouseEnabled = Application.platform != RuntimePlatform.Android;
 
 		// Images.
-		gui.stealth = Tex("stealth");
 		gui.bomber = Tex("bomber");
 		gui.bomberLocked = Tex("bomberLocked");
 		gui.fighterUnlocked = Tex("fighterUnlocked");
 		gui.fighterLocked = Tex("fighterLocked");
-		gui.selectionBox = Tex("selectionBox");
-		gui.pauseImage = Tex("pauseImage");
 		gui.onImage = Tex("onImage");
 		gui.offImage = Tex("offImage");
 		gui.congratsImages = new Texture[] { Tex("congrats1"), Tex("congrats2"), Tex("congrats3") };
@@ -270,7 +265,6 @@ public static class Scenes
 		gui.settings = Button("settings", gui.mainMenu, cells);
 		gui.moreApps = Button("moreApps", gui.mainMenu, cells);
 		gui.leaderboard = Button("leaderboard", gui.mainMenu, cells);
-		gui.removeAdsMainMenu = Button("removeAdsMainMenu", gui.mainMenu, cells);
 		GUITexture character = Button("character", gui.mainMenu, cells);
 		CharacterAnimator animator = character.gameObject.AddComponent<CharacterAnimator>();
 		animator.textures = new Texture[] { Tex("character0"), Tex("character1"), Tex("character2"), Tex("character3") };
@@ -316,14 +310,12 @@ public static class Scenes
 		gui.Resume = Button("Resume", gui.pauseMenu, cells);
 		gui.Quit = Button("Quit", gui.pauseMenu, cells);
 		gui.changePlane = Button("changePlane", gui.pauseMenu, cells);
-		gui.removeAdsPause = Button("removeAdsPause", gui.pauseMenu, cells);
 
 		// Game over.
 		gui.overMenu = Menu("OverMenu", go, false);
 		gui.main_menu = Button("main_menu", gui.overMenu, cells);
 		gui.play_again = Button("play_again", gui.overMenu, cells);
 		gui.getMoreLives = Button("getMoreLives", gui.overMenu, cells);
-		gui.removeAdsGameOver = Button("removeAdsGameOver", gui.overMenu, cells);
 
 		// Level up.
 		gui.congratsMenu = Menu("CongratsMenu", go, false);
