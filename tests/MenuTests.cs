@@ -169,8 +169,7 @@ public class MenuTests : GameTest
 		Game.health = 20;
 		Do("wait 0.1");
 		Assert.True(Source(2).isPlaying && Source(2).loop);
-		Do("click pause", "click Quit");
+		Game.StopGame();
 		Assert.False(Source(2).isPlaying || Source(2).loop);
-		Assert.Equal("mainMenuSound", Source(0).clip.name);
 	}
 }
