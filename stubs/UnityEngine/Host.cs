@@ -343,7 +343,7 @@ namespace UnityEngine
 		}
 
 		// Copies the whole GameObject hierarchy; references inside it point at the copies, as in Unity.
-		internal static Object Instantiate(Object original, Vector3? position, Quaternion? rotation)
+		internal static Object Instantiate(Object original)
 		{
 			GameObject source = original as GameObject ?? ((Component)original).gameObject;
 			Dictionary<Object, Object> map = new Dictionary<Object, Object>();
@@ -351,8 +351,8 @@ namespace UnityEngine
 			GameObject root = Clone(source, map, made, source.name + "(Clone)");
 			foreach (Object copy in map.Values)
 				if (copy is Component && !(copy is Transform)) Remap((Component)copy, map);
-			root.transform.localPosition = position ?? source.transform.position;
-			root.transform.localRotation = rotation ?? source.transform.rotation;
+			root.transform.localPosition = source.transform.position;
+			root.transform.localRotation = source.transform.rotation;
 			foreach (GameObject go in made)
 				foreach (Component c in new List<Component>(go.components))
 					if (c is MonoBehaviour) Wake((MonoBehaviour)c);

@@ -28,8 +28,7 @@ namespace UnityEngine
 
 		internal Object ShallowCopy() { return (Object)MemberwiseClone(); }
 
-		public static Object Instantiate(Object original) { return Host.Instantiate(original, null, null); }
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Host.Instantiate(original, position, rotation); }
+		public static Object Instantiate(Object original) { return Host.Instantiate(original); }
 		public static void Destroy(Object o) { Host.Destroy(o); }
 		public static void DontDestroyOnLoad(Object o) { Host.Keep(o); }
 		public static Object FindObjectOfType(Type type) { return Host.Find(type); }
@@ -188,7 +187,6 @@ namespace UnityEngine
 
 		public Vector3 forward { get { return rotation * Vector3.forward; } }
 		public int childCount { get { return children.Count; } }
-		public Transform GetChild(int index) { return children[index]; }
 		public IEnumerator GetEnumerator() { return new List<Transform>(children).GetEnumerator(); }
 		public void LookAt(Vector3 worldPosition) { rotation = Quaternion.LookRotation(worldPosition - position); }
 		public void LookAt(Transform target) { LookAt(target.position); }
