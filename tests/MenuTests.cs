@@ -120,6 +120,7 @@ public class MenuTests : GameTest
 		Assert.False(Source(0).mute);
 		AdColony.OnAdAvailabilityChange(true, "zone");
 		Assert.Equal(1, Count("[adcolony] video shows"));
+		Assert.False(Source(0).mute);
 	}
 
 	[Fact]

@@ -57,10 +57,16 @@ public class RuleTests : GameTest
 		origin.rotation = Quaternion.Euler(0, -90, 0);
 		Bullet enemyShot = Private<Bullet[]>(Enemies, "listBulletEnemy")[0];
 		enemyShot.Fire(origin, JetFighter.F16A);
+		// A pooled bullet fired before the engine has run its Start goes back to its cache all the same.
+		Transform early = Object.Instantiate(Enemies.prefabBullet) as Transform;
+		early.parent = Enemies.cacheBulletEnemy;
+		early.GetComponent<Bullet>().isEnemyBullet = true;
+		early.GetComponent<Bullet>().Fire(origin, JetFighter.F16A);
 		Do("wait 6.2");
 		Assert.True(enemyShot.gameObject.activeSelf);
 		Do("wait 0.5");
 		Assert.False(enemyShot.gameObject.activeSelf);
+		Assert.Same(Enemies.cacheBulletEnemy, early.parent);
 	}
 
 	[Fact]
@@ -92,6 +98,8 @@ public class RuleTests : GameTest
 		Assert.Equal(MainGUI.GameMenu, Gui.currentUI);
 		Assert.InRange(levelZero, 4, 7);
 		Assert.InRange(levelOne, 8, 9);
+		Do("click pause", "click Resume");
+		Assert.InRange(Spawns(8), 8, 9);
 	}
 
 	[Fact]

@@ -103,11 +103,11 @@ public class AdColonyManager : MonoBehaviour {
 		Debug.Log ("Ad Availability Changed to available=" + avail + " In zone: " + zone_id);
 		// Availability is passed to GameManager on every change, even when no video is shown.
 		GameManager.videoAvailable = avail;
-		AudioManager.instance.MuteMusic(true);
 		
 		// show the video only once, the first time one becomes available
 		if(avail && !showed)
 		{
+			AudioManager.instance.MuteMusic(true);
 			// Set before ShowVideoAd so a later availability change cannot start a second
 			// automatic video.
 			showed = true;

@@ -27,6 +27,9 @@ public class Bullet : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
+		// Fire may have run Start already; the engine's own call must not record the cache again.
+		if(thisRigidbody)
+			return;
 		thisTransform = transform;
 		thisRigidbody = rigidbody;
 		thisObject = gameObject;

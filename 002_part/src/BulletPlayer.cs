@@ -29,6 +29,9 @@ public class BulletPlayer : MonoBehaviour {
 	
 	// Use this for initialization
 	void Start () {
+		// Fire may have run Start already; the engine's own call must not record the cache again.
+		if(thisRigidbody)
+			return;
 		thisTransform = transform;
 		thisRigidbody = rigidbody;
 		thisObject = gameObject;

@@ -25,7 +25,8 @@ public class CharacterAnimator : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		
+		if(!canAnimate)
+			return;
 		// At 12 fps and 2.5 s the index is 30, then wrapped to the array length. An empty textures
 		// array throws here.
 		int index = (int)(Time.timeSinceLevelLoad * framesPerSecond);

@@ -405,7 +405,7 @@ public class EnemyManager : MonoBehaviour {
 	private void OnGameStarted()
 	{
 		gamePaused = false;
-		StartCoroutine(SpawnEnemy());
+		StartCoroutine("SpawnEnemy");
 	}
 
 	private void OnGameStopped()
@@ -438,8 +438,8 @@ public class EnemyManager : MonoBehaviour {
 			StartCoroutine("SpawnEnemy");
 	}
 	/// <summary>
-	/// Each run spawns one enemy, waits, then starts a fresh run. Pausing ends the chain because
-	/// gamePaused is checked on entry.
+	/// Each run spawns one enemy, waits, then starts a fresh run by name, so StopCoroutine on pause
+	/// and stop ends the chain. gamePaused is also checked on entry.
 	/// </summary>
 	IEnumerator SpawnEnemy()
 	{
@@ -480,7 +480,7 @@ public class EnemyManager : MonoBehaviour {
 				break;
 			}
 			yield return new WaitForSeconds(nextInterval);	
-			StartCoroutine(SpawnEnemy());
+			StartCoroutine("SpawnEnemy");
 		}
 		else
 		{

@@ -612,7 +612,7 @@ public class GUIManager : MonoBehaviour {
 	
 	void Start () {
 
-		page = 0;
+		page = jetSelected;
 
 		if ((Application.internetReachability != NetworkReachability.NotReachable) && !Social.localUser.authenticated) {
 			Social.localUser.Authenticate (OnAuthCB);
@@ -1118,7 +1118,7 @@ public class GUIManager : MonoBehaviour {
 				managerAudio.PlayEffect(SoundEffect.Button);
 			}else if(canLauchMissile == true && missile.HitTest(mouse)){
 				float now = Time.time;
-				int elapsedTime = (int)(now - lastMissileFireTime);
+				float elapsedTime = now - lastMissileFireTime;
 				if(elapsedTime > 0.7f){
 					
 					managerEnemy.LaunchMissile();
@@ -1385,7 +1385,7 @@ public class GUIManager : MonoBehaviour {
 				managerAudio.PlayEffect(SoundEffect.Button);
 			}else if(canLauchMissile == true && missile.HitTest(mouse)){
 				float now = Time.time;
-				int elapsedTime = (int)(now - lastMissileFireTime);
+				float elapsedTime = now - lastMissileFireTime;
 				
 				if(elapsedTime > 0.7f){
 					
