@@ -117,7 +117,7 @@ public class Bullet : MonoBehaviour {
 					thisTransform.localPosition = new Vector3(-1.0f, -0.6f, 0.0f);
 				}
 				Debug.Log("*******%%%%%%%%%%% TRANSFORM - " + thisTransform.localRotation );
-				Debug.Log ("*******%%%%%%%%%%% LOCAL POSITION- " + parentFlight.transform.localPosition);
+				Debug.Log ("*******%%%%%%%%%%% LOCAL POSITION- " + parentFlight.localPosition);
 				if(parentFlight.name.Contains("SpaceScout"))
 				{
 					Debug.Log ("*******%%%%%%%%%%% NAME - " + parentFlight.name);
@@ -138,19 +138,19 @@ public class Bullet : MonoBehaviour {
 				// Pitch rises as the jet comes nearer. At z = 10 the distance is 8 and the pitch
 				// is 311 degrees.
 				float bomberDistance = ( 18 - parentFlight.position.z);
-				base.transform.localPosition = new Vector3( -10, -100.0f , 0.0f);
+				thisTransform.localPosition = new Vector3( -10, -100.0f , 0.0f);
 				thisTransform.localRotation = Quaternion.Euler (303 + bomberDistance, 0, 0);
 				Debug.Log ("aaaaaaaaa");
 				break;
 			case JetFighter.Fighter:
 				float fighterDistance = ( 24 - parentFlight.position.z);
-				base.transform.localPosition = new Vector3( 0 , -5.0f , 0.0f);
+				thisTransform.localPosition = new Vector3( 0 , -5.0f , 0.0f);
 				thisTransform.localRotation = Quaternion.Euler (303 + fighterDistance, 0, 0);
 				Debug.Log ("bbbbbbbbbb");
 				break;
 			case JetFighter.Stealth:
 				float stealthDistance = ( 24 - parentFlight.position.z);
-				base.transform.localPosition = new Vector3( 0 , -5.0f , 0.0f);
+				thisTransform.localPosition = new Vector3( 0 , -5.0f , 0.0f);
 				thisTransform.localRotation = Quaternion.Euler (303 + stealthDistance, 0, 0);
 				Debug.Log ("lalaalkkakakakakakakakakas");
 				break;
@@ -166,16 +166,15 @@ public class Bullet : MonoBehaviour {
 	void Update () {
 		if(!canUpdate)
 			return;
-		Vector3 temp = thisTransform.localPosition;
 		// With no parent, local z is world z. The cast truncates toward zero, so z = -820.9 gives
 		// -820 and is not yet retired.
-		int index = (int)temp.z;
-		if(isEnemyBullet && index < -820)
+		int z = (int)thisTransform.localPosition.z;
+		if(isEnemyBullet && z < -820)
 		{
 			canUpdate = false;
 			OnGameStopped();
 		}
-		else if(!isEnemyBullet && index > 450)
+		else if(!isEnemyBullet && z > 450)
 		{
 			canUpdate = false;
 			OnGameStopped();
@@ -197,10 +196,7 @@ public class Bullet : MonoBehaviour {
 		else if(!isEnemyBullet && layer  == layerEnemy)
 		{
 			// Expects the enemy collider on a child of the object that holds Enemy.
-			Enemy temp = other.transform.parent.GetComponent<Enemy>();
-			int count = temp.hitCount;
-			count++;
-			temp.hitCount = count;
+			other.transform.parent.GetComponent<Enemy>().hitCount++;
 			OnGameStopped();
 		}
 		else if(layer == layerGround)

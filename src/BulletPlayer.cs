@@ -117,7 +117,7 @@ public class BulletPlayer : MonoBehaviour {
 					thisTransform.localPosition = new Vector3(-1.0f, -0.6f, 0.0f);
 				}
 				Debug.Log("*******%%%%%%%%%%% TRANSFORM - " + thisTransform.localRotation );
-				Debug.Log ("*******%%%%%%%%%%% LOCAL POSITION- " + parentFlight.transform.localPosition);
+				Debug.Log ("*******%%%%%%%%%%% LOCAL POSITION- " + parentFlight.localPosition);
 				if(parentFlight.name.Contains("SpaceScout"))
 				{
 					Debug.Log ("*******%%%%%%%%%%% NAME - " + parentFlight.name);
@@ -148,7 +148,7 @@ public class BulletPlayer : MonoBehaviour {
 				float stealthDistance = ( parentFlight.position.y - 10) *2;
 							
 				Debug.Log ("PPPPPPPPPPPPPPPP 12  " + stealthDistance);
-				base.transform.localPosition = new Vector3( 0 , -2.0f , 0.0f);
+				thisTransform.localPosition = new Vector3( 0 , -2.0f , 0.0f);
 				thisTransform.localRotation = Quaternion.Euler (-30.0f + stealthDistance/2, 0, 0);
 				Debug.Log ("aaaaaaaaa");
 				break;
@@ -156,19 +156,19 @@ public class BulletPlayer : MonoBehaviour {
 
 			case JetFighter.Drone:
 				// At y = 14 the distance is 4 and the pitch is 200 - 2 = 198 degrees.
-				float bomberDistance = ( parentFlight.position.y - 10);
+				float droneDistance = ( parentFlight.position.y - 10);
 					
-				Debug.Log ("**PPPPPPPPPPPPPPPP 13 " + bomberDistance);
+				Debug.Log ("**PPPPPPPPPPPPPPPP 13 " + droneDistance);
 
-				base.transform.localPosition = new Vector3( 0 , 0 , 0.0f);
-					thisTransform.localRotation = Quaternion.Euler (200 - bomberDistance/2, 0, 0);
+				thisTransform.localPosition = new Vector3( 0 , 0 , 0.0f);
+					thisTransform.localRotation = Quaternion.Euler (200 - droneDistance/2, 0, 0);
 					Debug.Log ("bbbbbbbbbb");
 					break;
 			case JetFighter.M346:
 				// Uses offset 16 and the whole distance. At y = 20 the pitch is 196 degrees.
 				float m346Distance = ( parentFlight.position.y - 16);
 				Debug.Log ("*PPPPPPPPPPPPPPPP 14 " + m346Distance);
-				base.transform.localPosition = new Vector3( 0 , 0 , 0.0f);
+				thisTransform.localPosition = new Vector3( 0 , 0 , 0.0f);
 				thisTransform.localRotation = Quaternion.Euler (200 - m346Distance, 0, 0);
 					Debug.Log ("lalaalkkakakakakakakakakas");
 
@@ -186,16 +186,15 @@ public class BulletPlayer : MonoBehaviour {
 	void Update () {
 		if(!canUpdate)
 			return;
-		Vector3 temp = thisTransform.localPosition;
 		// Enemy shots are retired past z -820 and player shots past 450, both measured in world
 		// space once unparented.
-		int index = (int)temp.z;
-		if(isEnemyBullet && index < -820)
+		int z = (int)thisTransform.localPosition.z;
+		if(isEnemyBullet && z < -820)
 		{
 			canUpdate = false;
 			OnGameStopped();
 		}
-		else if(!isEnemyBullet && index > 450)
+		else if(!isEnemyBullet && z > 450)
 		{
 			canUpdate = false;
 			OnGameStopped();
@@ -216,10 +215,7 @@ public class BulletPlayer : MonoBehaviour {
 		else if(!isEnemyBullet && layer  == layerEnemy)
 		{
 			// The Enemy component sits on the parent of the hit collider.
-			Enemy temp = other.transform.parent.GetComponent<Enemy>();
-			int count = temp.hitCount;
-			count++;
-			temp.hitCount = count;
+			other.transform.parent.GetComponent<Enemy>().hitCount++;
 			OnGameStopped();
 		}
 		else if(layer == layerGround)
