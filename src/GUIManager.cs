@@ -304,7 +304,7 @@ public class GUIManager : MonoBehaviour {
                 canShowMovie = true;
                 managerGame.PauseGame(true);
 
-				levelCounter.texture = congratsImages[(int)managerEnemy.level - 1];
+				levelCounter.texture = congratsImages[managerEnemy.level - 1];
 				
 				ActivateChildren(congratsMenu, true);
 				
@@ -330,7 +330,7 @@ public class GUIManager : MonoBehaviour {
 				ActivateChildren(restorationMenu,true);
 				
 				
-				j = 0;
+				timerIndex = 0;
 				counter.texture = timerImages[0];
 				StartCoroutine(RestoreLife());
 
@@ -560,15 +560,15 @@ public class GUIManager : MonoBehaviour {
 		
 	}
 	
-	int i;
+	int textIndex;
 	IEnumerator EditText(char[] text) {
 
 		//edit my text...
 		if(canEdit)
 		{
-			if(i < text.Length)
+			if(textIndex < text.Length)
 			{
-				descriptionText.text += text[i++];
+				descriptionText.text += text[textIndex++];
 				yield return new WaitForSeconds(0.02f);
 				
 				StartCoroutine(EditText(text));
@@ -580,21 +580,21 @@ public class GUIManager : MonoBehaviour {
 		
 	}
 	
-	int j;
+	int timerIndex;
 	IEnumerator RestoreLife()
 	{
-		if(j >= 3)
+		if(timerIndex >= 3)
 		{
-			j = 0;
+			timerIndex = 0;
 			restoredLiife = true;
 			currentUI = MainGUI.GameMenu;
 			StopCoroutine("RestoreLife");
 
 			yield return null;
 		}
-		else if(j < 3)
+		else if(timerIndex < 3)
 		{
-			counter.texture = timerImages[j++];
+			counter.texture = timerImages[timerIndex++];
 			
 			yield return new WaitForSeconds(0.7f);
 			StartCoroutine(RestoreLife());
@@ -810,7 +810,6 @@ public class GUIManager : MonoBehaviour {
 
         bool hasTouchInput = true;
 
-        hasTouchInput = true;
 
 
         if (Application.platform == RuntimePlatform.Android)
@@ -830,7 +829,7 @@ public class GUIManager : MonoBehaviour {
 
 		bool swiped = false;
 		float swipeDirection = 0.0f;
-        Vector3 myTemp = scrollBox.position;
+        Vector3 scrollBoxPosition = scrollBox.position;
 
 		if(mouseEnabled){
 
@@ -876,9 +875,9 @@ public class GUIManager : MonoBehaviour {
 					case TouchPhase.Moved:
                         if (_currentGUI == MainGUI.SelectPlane)
                         {
-                            myTemp.x += touch.deltaPosition.x * 0.1f * Time.deltaTime;
-                            myTemp.x = Mathf.Clamp(myTemp.x, -0.9f, 0.0f);
-                            scrollBox.position = myTemp;
+                            scrollBoxPosition.x += touch.deltaPosition.x * 0.1f * Time.deltaTime;
+                            scrollBoxPosition.x = Mathf.Clamp(scrollBoxPosition.x, -0.9f, 0.0f);
+                            scrollBox.position = scrollBoxPosition;
                         }
 						canScroll = false;
 							
@@ -886,7 +885,7 @@ public class GUIManager : MonoBehaviour {
 						
 					case TouchPhase.Ended:
 						
-						Vector3 endPos = (Vector3)touch.position;
+						Vector3 endPos = touch.position;
 
 						if(_currentGUI == MainGUI.SelectPlane){
 							float dist = Vector2.Distance(startPos, endPos);
@@ -958,15 +957,15 @@ public class GUIManager : MonoBehaviour {
             }
             else if (!mouseEnabled)
             {
-				if(myTemp.x > -0.25f)
+				if(scrollBoxPosition.x > -0.25f)
 				{
 					page = 0;
 				}
-				else if(myTemp.x < 0.25f && myTemp.x > -0.69f)
+				else if(scrollBoxPosition.x < 0.25f && scrollBoxPosition.x > -0.69f)
 				{
 					page = 1;
 				}
-				else if(myTemp.x <= -0.69f)
+				else if(scrollBoxPosition.x <= -0.69f)
 				{
 					page = 2;
 				}
@@ -977,15 +976,15 @@ public class GUIManager : MonoBehaviour {
             switch (page)
             {
                 case 0:
-                    scrollBox.position = Vector3.MoveTowards(myTemp, new Vector3(0.0f, myTemp.y, myTemp.z), Time.deltaTime);
+                    scrollBox.position = Vector3.MoveTowards(scrollBoxPosition, new Vector3(0.0f, scrollBoxPosition.y, scrollBoxPosition.z), Time.deltaTime);
                     desText = "COBRA with unlimited fire power";
                     break;
                 case 1:
-                    scrollBox.position = Vector3.MoveTowards(myTemp, new Vector3(-0.45f, myTemp.y, myTemp.z), Time.deltaTime);
+                    scrollBox.position = Vector3.MoveTowards(scrollBoxPosition, new Vector3(-0.45f, scrollBoxPosition.y, scrollBoxPosition.z), Time.deltaTime);
                     desText = "COBRA with unlimited fire power and some missiles";
                     break;
                 default:
-                    scrollBox.position = Vector3.MoveTowards(myTemp, new Vector3(-0.9f, myTemp.y, myTemp.z), Time.deltaTime);
+                    scrollBox.position = Vector3.MoveTowards(scrollBoxPosition, new Vector3(-0.9f, scrollBoxPosition.y, scrollBoxPosition.z), Time.deltaTime);
                     desText = "COBRA with unlimited weapons";
                     break;
             }
@@ -996,7 +995,7 @@ public class GUIManager : MonoBehaviour {
                 managerAudio.PlayEffect(SoundEffect.Swipe);
                 canEdit = false;
                 StopAllCoroutines();
-                i = 0;
+                textIndex = 0;
                 canEdit = true;
                 descriptionText.text = string.Empty;
                 StartCoroutine(EditText(desText.ToCharArray()));
@@ -1571,11 +1570,11 @@ public class GUIManager : MonoBehaviour {
 
 
 
-	void ActivateChildren(GameObject g, bool a){
-		g.SetActive(a);
+	void ActivateChildren(GameObject root, bool active){
+		root.SetActive(active);
 
-		foreach(Transform child in g.transform){
-			ActivateChildren(child.gameObject, a);
+		foreach(Transform child in root.transform){
+			ActivateChildren(child.gameObject, active);
 		}
 	}
 
@@ -1641,7 +1640,7 @@ public class GUIManager : MonoBehaviour {
         {
             if (mInstance == null)
             {
-                mInstance = FindObjectOfType<GUIManager>() as GUIManager;
+                mInstance = FindObjectOfType<GUIManager>();
 
                 if (mInstance == null)
                 {
