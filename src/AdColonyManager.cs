@@ -76,7 +76,6 @@ public class AdColonyManager : MonoBehaviour {
 	{
 		AudioManager.instance.MuteMusic(true);
 		Debug.Log ("On Video Started");
-		AudioManager.instance.MuteMusic(true);
 	}
 	
 	void OnVideoFinished(bool ad_was_shown)
