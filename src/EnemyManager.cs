@@ -462,7 +462,7 @@ public class EnemyManager : MonoBehaviour {
 			currentEnemy.enabled = true;
 			currentEnemy.Spawn();
 			// The default of 4 seconds applies only to levels outside 0 to 3.
-			float nextInterval = 04f;
+			float nextInterval = 4f;
 			switch(level)
 			{
 				case 0: // LEVEL 0
