@@ -224,10 +224,10 @@ public class EnemyManager : MonoBehaviour {
 	public void BurnPlane(Enemy burningPlane)
 	{
 		if(indexParticle == listParts.Length) indexParticle = 0;
-		GameObject temp = listParts[indexParticle++];
-		if(!temp.activeSelf)
-			temp.SetActive(true);
-		Transform effect = temp.transform;
+		GameObject part = listParts[indexParticle++];
+		if(!part.activeSelf)
+			part.SetActive(true);
+		Transform effect = part.transform;
 		effect.parent = burningPlane.transform;
 		burningPlane.blastEffect = effect;
 		
@@ -245,10 +245,10 @@ public class EnemyManager : MonoBehaviour {
 	public void BurnPlane(JetFighter fighter)
 	{
 		if(indexParticle == listParts.Length) indexParticle = 0;
-		GameObject temp = listParts[indexParticle++];
-		if(!temp.activeSelf)
-			temp.SetActive(true);
-		Transform effect = temp.transform;
+		GameObject part = listParts[indexParticle++];
+		if(!part.activeSelf)
+			part.SetActive(true);
+		Transform effect = part.transform;
 		effect.parent = player;
 		switch(fighter)
 		{				
